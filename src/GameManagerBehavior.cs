@@ -216,8 +216,12 @@ public class GameManagerBehavior : MonoBehaviour
 
                 break;
             case GameState.Game:
-                // Scaled by 100 so the value reads as hundredths of a second.
-                survivalTime += Time.deltaTime * 100;
+                // Scaled by 100 so the value reads as hundredths of a second. The run's time stops at
+                // the death, so it matches the best time it may have set.
+                if (!isPlayerDead)
+                {
+                    survivalTime += Time.deltaTime * 100;
+                }
                 break;
             case GameState.GameOver:
                 timeOnGameOverScreen += Time.deltaTime;
