@@ -18,7 +18,7 @@ public static class GameSceneBuilder
     [RuntimeInitializeOnLoadMethod]
     private static void BuildScene()
     {
-        blankSprite = Sprite.Create(new Texture2D(1, 1), new Rect(0f, 0f, 1f, 1f), new Vector2(0.5f, 0.5f));
+        blankSprite = BlankSprite();
         sceneObjects = new List<GameObject>();
 
         GameObject mainCamera = new GameObject("Main Camera", typeof(Camera));
@@ -122,6 +122,11 @@ public static class GameSceneBuilder
         return manager.AddComponent<T>();
     }
 
+    private static Sprite BlankSprite()
+    {
+        return Sprite.Create(new Texture2D(1, 1), new Rect(0f, 0f, 1f, 1f), new Vector2(0.5f, 0.5f));
+    }
+
     private static AudioClip Clip(string name)
     {
         return AudioClip.Create(name, 44100, 1, 44100, false);
@@ -213,7 +218,8 @@ public static class GameSceneBuilder
 
         PlayerSkinManager skinManager = player.AddComponent<PlayerSkinManager>();
         PlayerSkinManager.PlayerSkin skin = new PlayerSkinManager.PlayerSkin();
-        skin.body = skin.leftArm = skin.rightArm = skin.leftLeg = skin.rightLeg = blankSprite;
+        // The skin's own placeholder, so a body part shows it only once the skin is set.
+        skin.body = skin.leftArm = skin.rightArm = skin.leftLeg = skin.rightLeg = BlankSprite();
         skinManager.playerSkins = new PlayerSkinManager.PlayerSkin[] { skin };
 
         // Body, left arm, right arm, left leg, right leg: the order SetPlayerSkin expects.

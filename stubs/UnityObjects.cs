@@ -253,14 +253,9 @@ namespace UnityEngine
         public Quaternion localRotation { get; set; } = Quaternion.identity;
         public Vector3 localScale { get; set; } = Vector3.one;
 
-        public Transform parent
-        {
-            get { return parentTransform; }
-            set { SetParent(value, true); }
-        }
+        public Transform parent { get { return parentTransform; } }
 
         public Transform root { get { return parent == null ? this : parent.root; } }
-        public int childCount { get { return children.Count; } }
 
         public void SetParent(Transform parent, bool worldPositionStays)
         {
