@@ -26,9 +26,8 @@ public class CoinBehavior : MonoBehaviour, Enemyable
     {
         GameManagerBehavior.instance.onGameEnds += OnGameEnds;
 
-        // startPos is never assigned in this class, so it stays at its default unless set
-        // elsewhere.
-        transform.position = startPos;
+        // The coin wanders around the position the pool placed it at.
+        startPos = transform.position;
         StartCoroutine("CoinMovement");
     }
 
@@ -49,9 +48,7 @@ public class CoinBehavior : MonoBehaviour, Enemyable
             }
             else
             {
-                // Moves along the aim point's direction from the world origin, not toward the aim
-                // point.
-                transform.Translate(Vector3.Normalize(aimPos) * coinSpeed * Time.deltaTime);
+                transform.Translate(Vector3.Normalize(aimPos - (Vector2)transform.position) * coinSpeed * Time.deltaTime);
             }
             counter++;
             yield return null;

@@ -170,9 +170,12 @@ public class JobTests : GameTest
         Launch();
         Play();
         Game.player.transform.position = new Vector3(2f, 4f, 0f);
-        GameObject coin = Spawn(TypeOfPooledObject.coin, Vector3.zero, 0f);
-        StandIn.Wait(1f);
-        Assert.NotEqual(Vector3.zero, coin.transform.position);
+        Vector3 start = new Vector3(-2f, -3f, 0f);
+        GameObject coin = Spawn(TypeOfPooledObject.coin, start, 0f);
+        StandIn.Wait(10f);
+        Vector3 offset = coin.transform.position - start;
+        Assert.NotEqual(Vector3.zero, offset);
+        Assert.InRange(Math.Max(Math.Abs(offset.x), Math.Abs(offset.y)), 0f, coin.GetComponent<CoinBehavior>().coinMaxDistance + 0.01f);
 
         coin.transform.position = PlayerPosition;
         StandIn.Frame();
