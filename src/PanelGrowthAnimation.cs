@@ -22,10 +22,11 @@ public class PanelGrowthAnimation : MonoBehaviour
     {
         rectTransform = GetComponent<RectTransform>();
         localScaleBackup = rectTransform.localScale;
-        // For example, a scale of 1 with startScale 50 starts the panel at 0.5. The z part stays
-        // 0.
+        // For example, a scale of 1 with startScale 50 starts the panel at 0.5. The z part keeps
+        // its saved scale.
         startSize.x = localScaleBackup.x * startScale / 100;
         startSize.y = localScaleBackup.y * startScale / 100;
+        startSize.z = localScaleBackup.z;
 
         rectTransform.localScale = startSize;
 
