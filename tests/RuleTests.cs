@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-/// <summary>The rules the jobs rest on: taps, deaths, best times, services, monsters and the pool.</summary>
+/// <summary>The rules the game rests on: taps, deaths, best times, services, monsters and the pool.</summary>
 public class RuleTests : GameTest
 {
     static void FingerFrame(bool down)

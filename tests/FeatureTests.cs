@@ -78,8 +78,8 @@ public abstract class GameTest
     }
 }
 
-/// <summary>One test for each job the game offers.</summary>
-public class JobTests : GameTest
+/// <summary>One test for each thing the game offers.</summary>
+public class FeatureTests : GameTest
 {
     [Fact]
     public void Launch_ShowsStoredValuesWithMusicAndMenuMonsters()
