@@ -87,11 +87,11 @@ public class RuleTests : GameTest
         Play();
         StandIn.Touch(new Vector2(270f, 480f));
         StandIn.Frame();
-        StandIn.Touch(new Vector2(540f, 960f));
+        StandIn.Touch(new Vector2(Screen.width, Screen.height));
         StandIn.Wait(1f);
 
-        Assert.Equal(2.6f, PlayerPosition.x, 0.001f);
-        Assert.Equal(4.6f, PlayerPosition.y, 0.001f);
+        Assert.Equal(Game.horizontalScreenLimits.y, PlayerPosition.x, 0.001f);
+        Assert.Equal(Game.verticalScreenLimits.y, PlayerPosition.y, 0.001f);
     }
 
     [Theory]
