@@ -145,32 +145,26 @@ public class AchievementManagerBehavior : MonoBehaviour
 
     private void CheckTimeAchievement(float survivalTime)
     {
-        string achievementKey = string.Empty;
-
         // Walks from the highest tier down and unlocks every tier reached, not only the top one;
         // with survivalTime 1600, tiers for 1500 and 1000 both unlock on every call.
         for (int i = survivalTimeAchievementKeys.Length; i > 0; i--)
         {
             if (survivalTime >= survivalTimeAchievementRequiredTime[i-1])
             {
-                achievementKey = survivalTimeAchievementKeys[i-1];
-                PlayServiceBehavior.instance.UnlockNewAchievement(achievementKey);
+                PlayServiceBehavior.instance.UnlockNewAchievement(survivalTimeAchievementKeys[i-1]);
             }
         }
     }
 
     private void CheckDeathAchievement(int deathCount)
     {
-        string achievementKey = string.Empty;
-
         // Same descending pattern: with deathCount 40, the 30 and 5 tiers are sent again each game
         // over.
         for (int i = playerDeathsAchievementKeys.Length; i > 0; i--)
         {
             if (deathCount >= playerDeathsAchievementRequiredQuantity[i-1])
             {
-                achievementKey = playerDeathsAchievementKeys[i-1];
-                PlayServiceBehavior.instance.UnlockNewAchievement(achievementKey);
+                PlayServiceBehavior.instance.UnlockNewAchievement(playerDeathsAchievementKeys[i-1]);
             }
         }
     }

@@ -354,11 +354,8 @@ public class GameManagerBehavior : MonoBehaviour
         // normal look.
         if (player != null)
         {
-            _2dxFX_Twist tmpTwist = player.GetComponent<_2dxFX_Twist>();
-            SpriteRenderer tmpSR = player.GetComponent<SpriteRenderer>();
-
-            tmpTwist.Distortion = 0f;
-            tmpSR.color = Color.white;
+            player.GetComponent<_2dxFX_Twist>().Distortion = 0f;
+            player.GetComponent<SpriteRenderer>().color = Color.white;
 
             player.transform.localScale = playerScaleBackup;
 

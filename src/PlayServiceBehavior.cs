@@ -89,11 +89,10 @@ public class PlayServiceBehavior : MonoBehaviour
 
     public void AddLeaderboardEntry(float score)
     {
-        // The cast truncates the survival time to whole units, so 12.9 is reported as 12.
-        long castScore = (long)score;
         if (!Social.localUser.authenticated)
             return;
-        Social.ReportScore(castScore, "LEADERBOARD_ID_PLACEHOLDER", (bool success) =>
+        // The cast truncates the survival time to whole units, so 12.9 is reported as 12.
+        Social.ReportScore((long)score, "LEADERBOARD_ID_PLACEHOLDER", (bool success) =>
         {
         });
     }
